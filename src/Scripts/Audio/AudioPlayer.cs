@@ -1,0 +1,53 @@
+using UnityEngine;
+
+public class AudioPlayer : MonoBehaviour {
+
+	private bool muted;
+	private bool BGMstatus;
+
+	void Awake () {
+		SoundCheck();
+		BGMSoundCheck();
+	}
+
+	// Use this for initialization
+	void Start () {
+
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		SoundCheck();
+		BGMSoundCheck();
+
+		if(!muted)
+		{
+			if(!BGMstatus && !audio.isPlaying)
+			{
+				audio.Play();
+			}else if(BGMstatus && audio.isPlaying)
+			{
+				audio.Stop();
+			}
+		}else if(muted)
+		{
+			audio.Stop();
+		}
+	}
+
+	private void SoundCheck(){
+		if(PlayerPrefs.GetInt("AudioIsMuted") == 1) {
+			muted = true;
+		}else if(PlayerPrefs.GetInt("AudioIsMuted") == 0) {
+			muted = false;
+		}
+	}
+
+	private void BGMSoundCheck(){
+		if(PlayerPrefs.GetInt("BGMIsMuted") == 1) {
+			BGMstatus = true;
+		}else if(PlayerPrefs.GetInt("BGMIsMuted") == 0) {
+			BGMstatus = false;
+		}
+	}
+}

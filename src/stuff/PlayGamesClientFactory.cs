@@ -1,0 +1,17 @@
+using GooglePlayGames.BasicApi;
+
+namespace GooglePlayGames
+{
+	internal class PlayGamesClientFactory
+	{
+		internal static IPlayGamesClient GetPlatformPlayGamesClient()
+		{
+			if (UnityEngine.Application.isEditor)
+			{
+				return new DummyClient();
+			} else {
+                return new GooglePlayGames.Android.AndroidClient();
+			}
+		}
+	}
+}
