@@ -66,7 +66,7 @@ public class Beakbot : MonoBehaviour {
 			if(walking){	
 				walker ();
 			}
-			Collider2D[] colliders = Physics2D.OverlapPointAll ((Vector2)frontCheck.position);
+			Collider2D[] colliders = Physics2D.OverlapPointAll (frontCheck.position);
 			foreach(Collider2D c in colliders){
 				if(c.tag == "DirectionTrigger"){
 					Flip();
@@ -97,7 +97,7 @@ public class Beakbot : MonoBehaviour {
 				}
 			}
 
-			Collider2D[] beakpos = Physics2D.OverlapPointAll ((Vector2)beak.position);
+			Collider2D[] beakpos = Physics2D.OverlapPointAll (beak.position);
 			foreach(Collider2D b in beakpos){
 				if(b.tag == "Enemy" && !enemyhit){
 					b.gameObject.GetComponent <Waspbot> ().HitReceived(transform.position);
