@@ -3,7 +3,7 @@ using UnityEngine;
 public class AudioPlayer : MonoBehaviour {
 
 	private bool muted;
-	private bool BGMstatus;
+	private bool BGMmuted;
 
 	void Awake () {
 		SoundCheck();
@@ -22,10 +22,10 @@ public class AudioPlayer : MonoBehaviour {
 
 		if(!muted)
 		{
-			if(!BGMstatus && !audio.isPlaying)
+			if(!BGMmuted && !audio.isPlaying)
 			{
 				audio.Play();
-			}else if(BGMstatus && audio.isPlaying)
+			}else if(BGMmuted && audio.isPlaying)
 			{
 				audio.Stop();
 			}
@@ -45,9 +45,9 @@ public class AudioPlayer : MonoBehaviour {
 
 	private void BGMSoundCheck(){
 		if(PlayerPrefs.GetInt("BGMIsMuted") == 1) {
-			BGMstatus = true;
+			BGMmuted = true;
 		}else if(PlayerPrefs.GetInt("BGMIsMuted") == 0) {
-			BGMstatus = false;
+			BGMmuted = false;
 		}
 	}
 }

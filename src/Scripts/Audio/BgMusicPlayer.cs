@@ -3,7 +3,7 @@ using UnityEngine;
 public class BgMusicPlayer : MonoBehaviour {
 
 	private bool muted;
-	private bool BGMstatus;
+	private bool BGMmuted;
 	private bool InMainMenu;
 
 	private static BgMusicPlayer instance = null;
@@ -61,10 +61,10 @@ public class BgMusicPlayer : MonoBehaviour {
 			if(!muted)
 
 			{
-				if(!BGMstatus && !audio.isPlaying)
+				if(!BGMmuted && !audio.isPlaying)
 				{
 					audio.Play();
-				}else if(BGMstatus && audio.isPlaying)
+				}else if(BGMmuted && audio.isPlaying)
 				{
 					audio.Stop();
 				}
@@ -84,9 +84,9 @@ public class BgMusicPlayer : MonoBehaviour {
 
 	private void BGMSoundCheck(){
 		if(PlayerPrefs.GetInt("BGMIsMuted") == 1) {
-			BGMstatus = true;
+			BGMmuted = true;
 		}else if(PlayerPrefs.GetInt("BGMIsMuted") == 0) {
-			BGMstatus = false;
+			BGMmuted = false;
 		}
 	}
 

@@ -24,7 +24,7 @@ public class Beakbot : MonoBehaviour {
 	private AudioSource clip2;
 	public bool playclip2 = false;
 	private bool muted;
-	private bool SFXstatus;
+	private bool SFXmuted;
 
 	void Awake()
 	{
@@ -80,11 +80,11 @@ public class Beakbot : MonoBehaviour {
 						
 						if(!muted )
 						{
-							if(!SFXstatus && !audio.isPlaying )
+							if(!SFXmuted && !audio.isPlaying )
 							{
 								clip1.Play ();
 							}
-							else if(SFXstatus && audio.isPlaying)
+							else if(SFXmuted && audio.isPlaying)
 							{
 								clip1.Stop();
 							}
@@ -115,11 +115,11 @@ public class Beakbot : MonoBehaviour {
 			{
 				if(!muted )
 				{
-					if(!SFXstatus && !audio.isPlaying )
+					if(!SFXmuted && !audio.isPlaying )
 					{
 						clip2.Play ();
 					}
-					else if(SFXstatus && audio.isPlaying)
+					else if(SFXmuted && audio.isPlaying)
 					{
 						clip2.Stop();
 					}
@@ -242,9 +242,9 @@ public class Beakbot : MonoBehaviour {
 
 	private void SFXSoundCheck(){
 		if(PlayerPrefs.GetInt("SFXIsMuted") == 1) {
-			SFXstatus = true;
+			SFXmuted = true;
 		}else if(PlayerPrefs.GetInt("SFXIsMuted") == 0) {
-			SFXstatus = false;
+			SFXmuted = false;
 		}
 	}
 }
